@@ -4,6 +4,7 @@ using RUMBLE.Managers;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
+[assembly: MelonInfo(typeof(ParkTeamNames.main), "ParkTeamNames", "1.0.0", null)]
 
 namespace ParkTeamNames
 {
