@@ -30,7 +30,8 @@ namespace ParkTeamNames
 
         public override void OnUpdate()
         {
-            if (currentScene != "Park")
+            // Keys wait until the Park setup in OnFixedUpdate has found its player manager.
+            if (currentScene != "Park" || sceneChanged)
             {
             }
             else
@@ -158,10 +159,9 @@ namespace ParkTeamNames
                     if (KeyPressed[i])
                     {
                         // Index i + 1 skips AllPlayers[0], so key 1 drives the second entry, key 5
-                        // the sixth. The count checks in OnUpdate guard this index only at key
-                        // time; if players leave before the next fixed step, this can go past the
-                        // end.
-                        playerManager.AllPlayers[i + 1].Controller.gameObject.transform.GetChild(8).GetChild(0).GetChild(0).GetComponent<Image>().material = material[ColorType[i]];
+                        // the sixth; a press is dropped if that player left since the key.
+                        if (i + 1 < playerManager.AllPlayers.Count)
+                            playerManager.AllPlayers[i + 1].Controller.gameObject.transform.GetChild(8).GetChild(0).GetChild(0).GetComponent<Image>().material = material[ColorType[i]];
                         KeyPressed[i] = false;
                     }
                 }

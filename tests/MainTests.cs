@@ -45,7 +45,8 @@ namespace ParkTeamNames.Tests
         [Fact]
         public void ParkSetupRetriesUntilThePlayersAreThere()
         {
-            mod.OnFixedUpdate();
+            // A key before the players are there is ignored.
+            Press(KeyCode.Alpha1);
             PlayerManager park = PlayerManager.LayOutPark(2);
             Material own = park.localPlayer.Tag.material;
             mod.OnFixedUpdate();
@@ -79,6 +80,12 @@ namespace ParkTeamNames.Tests
             Press(KeyCode.Alpha3);
             Assert.Same(own, second.material);
             Assert.Equal(new Color(1, 0, 0, 1), third.material.color);
+
+            // Player 3 leaves between the key and the fixed step.
+            Input.Down = KeyCode.Alpha2;
+            mod.OnUpdate();
+            park.AllPlayers.RemoveAt(2);
+            mod.OnFixedUpdate();
         }
 
         [Fact]
