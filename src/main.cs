@@ -31,10 +31,7 @@ namespace ParkTeamNames
         public override void OnUpdate()
         {
             // Keys wait until the Park setup in OnFixedUpdate has found its player manager.
-            if (currentScene != "Park" || sceneChanged)
-            {
-            }
-            else
+            if (currentScene == "Park" && !sceneChanged)
             {
                 // Keybinds
                 if (Input.GetKeyDown(KeyCode.Alpha1) && KeyReleased[0] && playerManager.AllPlayers.Count >= 2)
